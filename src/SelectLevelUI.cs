@@ -65,6 +65,15 @@ public class SelectLevelUI : Singleton<SelectLevelUI> {
         });
     }
 
+    /// <summary>
+    /// An unlocked chapter's letter: opens the panel of its three levels.
+    /// </summary>
+    public void LetterOnClick(int rootLevel) {
+        Data.CurrentRootLevel = rootLevel;
+        Singleton<AudioMgr>.Inst.InitUIAudio("UI_Main");
+        Data.LevelDetailsUI = Tools.InstPrefab("UIPanel/LevelDetailUI", Data.Canvas).transform;
+    }
+
     public void CloseOnClick() {
         Singleton<AudioMgr>.Inst.Play(Singleton<AudioMgr>.Inst.menu);
         Singleton<AudioMgr>.Inst.InitUIAudio("UI_Close");
