@@ -8,19 +8,12 @@ using UnityEngine.UI;
 /// </summary>
 public class Alpha : MonoBehaviour
 {
-    private float alpha;
-
-    private void Awake()
-    {
-        alpha = GetComponent<Graphic>().color.a;
-    }
-
     public void OpenAnim()
     {
         Graphic graphic = GetComponent<Graphic>();
         Color color = graphic.color;
         graphic.color = new Color(color.r, color.g, color.b, 0f);
-        graphic.DOColor(new Color(color.r, color.g, color.b, alpha), 0.4f).SetEase(Ease.OutQuart);
+        graphic.DOColor(new Color(color.r, color.g, color.b, 1f), 0.4f).SetEase(Ease.OutQuart);
     }
 
     public void CloseAnim()
