@@ -268,7 +268,7 @@ public static class Player
     // Through the event system: nothing while it is off, and a tile only while its collider is on.
     static void Pointer(string action, string name, string value)
     {
-        GameObject go = Walk(null, "", 0).Where(o => o.path == name || o.path.EndsWith("/" + name)).Select(o => o.go).LastOrDefault();
+        GameObject go = Find(name);
         EventSystem events = Object.FindObjectOfType<EventSystem>();
         Collider2D collider = go?.GetComponent<Collider2D>();
         if (go == null) Console.WriteLine("no active object " + name);
@@ -280,6 +280,9 @@ public static class Player
         else if (go.GetComponent<TMP_Dropdown>() is TMP_Dropdown dropdown) dropdown.value = int.Parse(value);
         else if (go.GetComponent<Toggle>() is Toggle toggle) toggle.isOn = value == "on";
     }
+
+    // The last active object, in hierarchy order, whose path is name or ends in it.
+    public static GameObject Find(string name) => Walk(null, "", 0).Where(o => o.path == name || o.path.EndsWith("/" + name)).Select(o => o.go).LastOrDefault();
 
     // The active objects in hierarchy order, with their paths.
     static IEnumerable<(GameObject go, string path, int depth)> Walk(Transform parent, string path, int depth) =>

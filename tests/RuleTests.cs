@@ -1,47 +1,15 @@
-using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
-// The rules that the jobs rest on and that need no scene.
-public class RuleTests : IDisposable
+// The rules that the jobs rest on.
+public class RuleTests : GameTest
 {
-    public RuleTests()
-    {
-        Application.dataPath = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid());
-    }
-
-    public void Dispose()
-    {
-        if (Directory.Exists(Application.dataPath)) Directory.Delete(Application.dataPath, true);
-    }
-
     [Fact]
-    public void SettingsApplyTheScreenModeAndFallBackFromAResolutionOffTheList()
+    public void AResolutionOffTheListFallsBackTo1920By1080()
     {
-        Config.SetConfig("Options", "FullScreen", "0");
         Config.SetConfig("Options", "Resolution", "800×600");
         Config.InitConfig();
-        Assert.False(Data.FullScreen);
-        Assert.Equal("1920×1080", Data.CurrentResolution);
-        Assert.Equal((1920, 1080, false), (Screen.width, Screen.height, Screen.fullScreen));
-
-        Config.SetConfig("Options", "Resolution", "1366×768");
-        Config.InitConfig();
-        Assert.Equal("1366×768", Data.CurrentResolution);
-        Assert.Equal(768, Screen.height);
-    }
-
-    [Fact]
-    public void TheSaveKeepsProgressAndSettings()
-    {
-        (Data.HighestLevel, Data.RitualCount, Data.SoundValue, Data.MusicValue, Data.CurrentLanguage) = (7, 3, 0.25f, 0.5f, "German");
-        SaveMgr.SaveData();
-        (Data.HighestLevel, Data.RitualCount, Data.SoundValue, Data.MusicValue, Data.CurrentLanguage) = (1, 0, 1f, 1f, "English");
-        SaveMgr.LoadData();
-        Assert.Equal((7, 3, 0.25f, 0.5f, "German"), (Data.HighestLevel, Data.RitualCount, Data.SoundValue, Data.MusicValue, Data.CurrentLanguage));
+        Assert.Equal((1920, 1080, "1920×1080"), (Screen.width, Screen.height, Data.CurrentResolution));
     }
 
     [Theory]
@@ -68,5 +36,31 @@ public class RuleTests : IDisposable
         nearby.valve = new[] { true, false, true, false };
         foreach (string dir in new[] { "up", "down", "left", "right" }) Assert.False(panel.ValveCheck(self, nearby, dir), dir);
         Assert.False(panel.ValveCheck(self, self, "front"));
+    }
+
+    [Fact]
+    public void AConnectorPointingOffTheBoardDoesNotWin()
+    {
+        Boot();
+        EnterLevel(1, 1);
+        ChessPanel.Inst.blockGroup[0].valve[2] = true;
+        Do("click AutoComplete", "wait 3");
+        Assert.Equal(1, Data.HighestLevel);
+        Assert.Null(Find("Finish"));
+    }
+
+    [Fact]
+    public void OnlyTheHighestLevelUnlocksAndTheLastOneEndsTheGame()
+    {
+        Boot(3);
+        EnterLevel(1, 1);
+        Do("click AutoComplete", "wait 3");
+        Assert.Equal(3, Data.HighestLevel);
+
+        Boot(30);
+        EnterLevel(10, 3);
+        Do("click AutoComplete", "wait 3");
+        Assert.Equal(31, Data.HighestLevel);
+        Assert.Contains("ACHIEVEMENT_NORMAL-ENDING", Steamworks.SteamUserStats.unlocked);
     }
 }

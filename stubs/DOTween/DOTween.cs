@@ -20,23 +20,9 @@ namespace DG.Tweening
         internal Action<float> apply;
         Action complete, update;
 
-        public Tween SetEase(Ease e)
-        {
-            ease = e;
-            return this;
-        }
-
-        public Tween OnComplete(Action action)
-        {
-            complete = action;
-            return this;
-        }
-
-        public Tween OnUpdate(Action action)
-        {
-            update = action;
-            return this;
-        }
+        public Tween SetEase(Ease e) { ease = e; return this; }
+        public Tween OnComplete(Action action) { complete = action; return this; }
+        public Tween OnUpdate(Action action) { update = action; return this; }
 
         internal void Step(List<Tween> running)
         {

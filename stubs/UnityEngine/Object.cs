@@ -81,8 +81,6 @@ namespace UnityEngine
 
         public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
 
-        public T[] GetComponentsInChildren<T>() => transform.GetComponentsInChildren<T>();
-
         public T AddComponent<T>() where T : Component
         {
             T c = System.Activator.CreateInstance<T>();
@@ -92,10 +90,6 @@ namespace UnityEngine
             return c;
         }
 
-        // The object and its active children; an error when no component has the method.
-        public void BroadcastMessage(string methodName) => Engine.Send(transform.Subtree().Where(t => t.gameObject.activeInHierarchy), methodName);
-
-        public void SendMessage(string methodName) => Engine.Send(new[] { transform }, methodName);
     }
 
     public class Component : Object
@@ -110,11 +104,13 @@ namespace UnityEngine
 
         public T GetComponent<T>() => gameObject.GetComponent<T>();
 
-        public T[] GetComponentsInChildren<T>() => transform.GetComponentsInChildren<T>();
+        public T[] GetComponentsInChildren<T>() =>
+            transform.Subtree().Where(t => t.gameObject.activeInHierarchy).SelectMany(t => t.gameObject.components).OfType<T>().ToArray();
 
-        public void BroadcastMessage(string methodName) => gameObject.BroadcastMessage(methodName);
+        // The object and its active children; an error when no component has the method.
+        public void BroadcastMessage(string methodName) => Engine.Send(transform.Subtree().Where(t => t.gameObject.activeInHierarchy), methodName);
 
-        public void SendMessage(string methodName) => gameObject.SendMessage(methodName);
+        public void SendMessage(string methodName) => Engine.Send(new[] { transform }, methodName);
     }
 
     public class Behaviour : Component
@@ -167,9 +163,6 @@ namespace UnityEngine
 
         // Nothing here rotates, so a direction stays as it is.
         public Vector3 TransformDirection(Vector3 direction) => direction;
-
-        public new T[] GetComponentsInChildren<T>() =>
-            Subtree().Where(t => t.gameObject.activeInHierarchy).SelectMany(t => t.gameObject.components).OfType<T>().ToArray();
 
         internal IEnumerable<Transform> Subtree() => new[] { this }.Concat(children.ToList().SelectMany(c => c.Subtree()));
     }

@@ -11,11 +11,7 @@ namespace UnityEngine
     {
         public float x, y;
 
-        public Vector2(float x, float y)
-        {
-            this.x = x;
-            this.y = y;
-        }
+        public Vector2(float x, float y) => (this.x, this.y) = (x, y);
 
         public static Vector2 up => new Vector2(0, 1);
         public static Vector2 down => new Vector2(0, -1);
@@ -28,12 +24,7 @@ namespace UnityEngine
     {
         public float x, y, z;
 
-        public Vector3(float x, float y, float z = 0)
-        {
-            this.x = x;
-            this.y = y;
-            this.z = z;
-        }
+        public Vector3(float x, float y, float z = 0) => (this.x, this.y, this.z) = (x, y, z);
 
         public static Vector3 one => new Vector3(1, 1, 1);
 
@@ -59,13 +50,7 @@ namespace UnityEngine
     {
         public float r, g, b, a;
 
-        public Color(float r, float g, float b, float a = 1)
-        {
-            this.r = r;
-            this.g = g;
-            this.b = b;
-            this.a = a;
-        }
+        public Color(float r, float g, float b, float a = 1) => (this.r, this.g, this.b, this.a) = (r, g, b, a);
 
         public static Color white => new Color(1, 1, 1);
     }
