@@ -186,7 +186,8 @@ public class JobTests : GameTest
         Boot();
         Data.RitualCount = 98;
         for (int i = 0; i < 3; i++) Achievement.Inst.AddRitualCount();
-        Assert.Equal(2, output.ToString().Split("achievement ACHIEVEMENT_KENJA-TIME").Length);
+        Assert.Contains("ACHIEVEMENT_KENJA-TIME", SteamUserStats.unlocked);
+        Assert.Equal(2, output.ToString().Split("stats stored").Length);
     }
 
     [Fact]
@@ -201,6 +202,10 @@ public class JobTests : GameTest
     [Fact]
     public void WithoutTheLockSpaceUnlocksTheNextLevelAndTmpObjectsAreLogged()
     {
+        Boot();
+        Do("click Start", "wait 2.5", "key space");
+        Assert.Equal(1, Data.HighestLevel);
+
         Boot(lockLevel: false);
         Do("click Start", "wait 2.5", "click Letter_1/Unlocked", "key space");
         Assert.Equal(2, Data.HighestLevel);
