@@ -19,7 +19,7 @@ public class GalleryViewUI : Singleton<GalleryViewUI>
     public void CloseOnClick()
     {
         Data.EventSystem.enabled = false;
-        Singleton<AudioMgr>.Inst.InitUIAudio("UI_Close");
+        AudioMgr.Inst.InitUIAudio("UI_Close");
         panel.DOScale(new Vector3(0.8f, 0.8f, 0.8f), 0.4f).SetEase(Ease.OutQuart).OnComplete(() => {
             Data.EventSystem.enabled = true;
             Destroy(gameObject);

@@ -30,8 +30,8 @@ public class LevelDetailUI : Singleton<LevelDetailUI>
     public void LevelOnClick(int subLevel)
     {
         Data.CurrentSubLevel = subLevel;
-        Singleton<AudioMgr>.Inst.InitUIAudio("UI_Main");
-        Singleton<GameRoot>.Inst.StartCoroutine(ScreenLoader.LoadScene(1, () => {
+        AudioMgr.Inst.InitUIAudio("UI_Main");
+        GameRoot.Inst.StartCoroutine(ScreenLoader.LoadScene(1, () => {
             Data.SelectLevelUI.gameObject.SetActive(false);
             gameObject.SetActive(false);
         }));
@@ -39,7 +39,7 @@ public class LevelDetailUI : Singleton<LevelDetailUI>
 
     public void CloseOnClick()
     {
-        Singleton<AudioMgr>.Inst.InitUIAudio("UI_Close");
+        AudioMgr.Inst.InitUIAudio("UI_Close");
         Destroy(gameObject);
     }
 }

@@ -41,11 +41,11 @@ public class MenuUI : Singleton<MenuUI> {
     }
 
     public void StartOnClick(Image clickRange) {
-        Singleton<AudioMgr>.Inst.Play(Singleton<AudioMgr>.Inst.selectLevel);
-        Singleton<AudioMgr>.Inst.InitUIAudio("UI_Main");
+        AudioMgr.Inst.Play(AudioMgr.Inst.selectLevel);
+        AudioMgr.Inst.InitUIAudio("UI_Main");
         // Build the level screen and destroy this menu only inside the loader callback, so the
         // swap happens behind the loading screen.
-        Singleton<GameRoot>.Inst.StartCoroutine(ScreenLoader.LoadUI(() => {
+        GameRoot.Inst.StartCoroutine(ScreenLoader.LoadUI(() => {
             Data.SelectLevelUI = Tools.InstPrefab("UIPanel/SelectLevelUI", Data.Canvas).transform;
             // Places the new panel second from last, keeping the last child of the canvas in front
             // of it.
@@ -59,7 +59,7 @@ public class MenuUI : Singleton<MenuUI> {
         // Input stays off until the options panel finishes its opening tween, which turns it back
         // on.
         Data.EventSystem.enabled = false;
-        Singleton<AudioMgr>.Inst.InitUIAudio("UI_Options_Open");
+        AudioMgr.Inst.InitUIAudio("UI_Options_Open");
         Tools.InstPrefab("UIPanel/OptionsUI", Data.Canvas);
     }
 
@@ -68,7 +68,7 @@ public class MenuUI : Singleton<MenuUI> {
             Data.DLCWindow = Tools.InstPrefab("UIPanel/DLCWinow", Data.Canvas).transform;
         } else {
             Data.EventSystem.enabled = false;
-            Singleton<AudioMgr>.Inst.InitUIAudio("UI_Fall");
+            AudioMgr.Inst.InitUIAudio("UI_Fall");
             Data.GalleryViewUI = Tools.InstPrefab("UIPanel/GalleryViewUI", Data.Canvas).transform;
             Data.GalleryViewUI.GetComponent<GalleryViewUI>().DoOpen();
         }
@@ -87,7 +87,7 @@ public class MenuUI : Singleton<MenuUI> {
         // Fade out the previous button before marking the new one.
         OnExit();
         selectBtn = trans;
-        Singleton<AudioMgr>.Inst.InitUIAudio("UI_Switch", Random.Range(0.85f, 1.15f));
+        AudioMgr.Inst.InitUIAudio("UI_Switch", Random.Range(0.85f, 1.15f));
         trans.Find("Image").GetComponent<RawImage>().DOColor(Tools.HexToColor("FFFFFFFF"), 0.5f);
         trans.Find("Flower").GetComponent<RawImage>().DOColor(Tools.HexToColor("FFFFFFFF"), 0.5f).SetEase(Ease.Linear);
         trans.Find("Image").GetComponent<RawImage>().transform.DOLocalMoveX(-40, 0.5f).SetEase(Ease.OutQuint);

@@ -52,13 +52,13 @@ public class OptionsUI : Singleton<OptionsUI> {
     public void MusicValueChange(Slider slider) {
         // Music and sound have separate audio sources, so each slider sets only its own source.
         Data.MusicValue = slider.value;
-        Singleton<AudioMgr>.Inst.musicSource.volume = slider.value;
+        AudioMgr.Inst.musicSource.volume = slider.value;
         SaveMgr.SaveData();
     }
 
     public void SoundValueChange(Slider slider) {
         Data.SoundValue = slider.value;
-        Singleton<AudioMgr>.Inst.voiceSource.volume = slider.value;
+        AudioMgr.Inst.voiceSource.volume = slider.value;
         SaveMgr.SaveData();
     }
 
@@ -124,7 +124,7 @@ public class OptionsUI : Singleton<OptionsUI> {
 
     public void CloseOnClick() {
         Data.EventSystem.enabled = false;
-        Singleton<AudioMgr>.Inst.InitUIAudio("UI_Options_Close");
+        AudioMgr.Inst.InitUIAudio("UI_Options_Close");
         DoClose();
     }
 }

@@ -70,14 +70,14 @@ public class SelectLevelUI : Singleton<SelectLevelUI> {
     /// </summary>
     public void LetterOnClick(int rootLevel) {
         Data.CurrentRootLevel = rootLevel;
-        Singleton<AudioMgr>.Inst.InitUIAudio("UI_Main");
+        AudioMgr.Inst.InitUIAudio("UI_Main");
         Data.LevelDetailsUI = Tools.InstPrefab("UIPanel/LevelDetailUI", Data.Canvas).transform;
     }
 
     public void CloseOnClick() {
-        Singleton<AudioMgr>.Inst.Play(Singleton<AudioMgr>.Inst.menu);
-        Singleton<AudioMgr>.Inst.InitUIAudio("UI_Close");
-        Singleton<GameRoot>.Inst.StartCoroutine(ScreenLoader.LoadUI(() => {
+        AudioMgr.Inst.Play(AudioMgr.Inst.menu);
+        AudioMgr.Inst.InitUIAudio("UI_Close");
+        GameRoot.Inst.StartCoroutine(ScreenLoader.LoadUI(() => {
             Data.MenuUI = Tools.InstPrefab("UIPanel/MenuUI", Data.Canvas).transform;
             Data.MenuUI.SetSiblingIndex(Data.Canvas.childCount - 2);
             Destroy(gameObject);
