@@ -3,13 +3,13 @@ using UnityEngine;
 using UnityEngine.UI;
 
 /// <summary>
-/// DLC status popup. isTrue blocks a new open, switch or close while a scale tween is still
+/// DLC status popup. isTweening blocks a new open, switch or close while a scale tween is still
 /// running.
 /// </summary>
 public class DLCWindow : Singleton<DLCWindow>
 {
     public Transform panel;
-    private bool isTrue = false;
+    private bool isTweening = false;
 
     private void Awake()
     {
@@ -29,11 +29,11 @@ public class DLCWindow : Singleton<DLCWindow>
     public void DoOpen()
     {
         // A second call during the tween is ignored; the OnComplete callback releases the lock.
-        if (isTrue == true) return;
-        isTrue = true;
+        if (isTweening == true) return;
+        isTweening = true;
         panel.DOScale(Vector3.one, 0.5f).SetEase(Ease.OutQuart).OnComplete(() => 
         {
-            isTrue = false;
+            isTweening = false;
         });
         this.BroadcastMessage("OpenAnim");
     }
@@ -52,12 +52,12 @@ public class DLCWindow : Singleton<DLCWindow>
 
     public void DoSwitch()
     {
-        if (isTrue == true) return;
-        isTrue = true;
+        if (isTweening == true) return;
+        isTweening = true;
         UpdateData();
         panel.DOScale(Vector3.one, 0.5f).SetEase(Ease.OutQuart).OnComplete(() => 
         {
-            isTrue = false;
+            isTweening = false;
         });
         Alpha[] obj = transform.GetComponentsInChildren<Alpha>();
 
@@ -74,8 +74,8 @@ public class DLCWindow : Singleton<DLCWindow>
 
     public void ClosePanel(Button btn)
     {
-        if (isTrue == true) return;
-        isTrue = true;
+        if (isTweening == true) return;
+        isTweening = true;
         AudioMgr.Inst.InitUIAudio("UI_Close", 1f);
         // Data.DLCWindow is cleared before the close tween starts, so the reference is already
         // gone while the window is still shrinking.
