@@ -102,12 +102,12 @@ public class GameRoot : Singleton<GameRoot>
     {
         while(true)
         {
-            GameObject[] allTransforms = Resources.FindObjectsOfTypeAll(typeof(GameObject)) as GameObject[];
-            for (int i = 0; i < allTransforms.Length; i++)
+            GameObject[] allObjects = Resources.FindObjectsOfTypeAll(typeof(GameObject)) as GameObject[];
+            for (int i = 0; i < allObjects.Length; i++)
             {
-                if (allTransforms[i].name.Length >= 3 && allTransforms[i].name.Substring(0, 3) == "TMP")
+                if (allObjects[i].name.Length >= 3 && allObjects[i].name.Substring(0, 3) == "TMP")
                 {
-                    Debug.LogError(allTransforms[i].name);
+                    Debug.LogError(allObjects[i].name);
                 }
             }
 
