@@ -7,8 +7,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// One test for each job of the game, run through the player's scenes and input.
-public class JobTests : GameTest
+// One test for each thing the game does, played through the player's scenes and input.
+public class PlayTests : GameTest
 {
     [Fact]
     public void StartAppliesTheSettingsAndTheSaveAndShowsTheMenu()
